@@ -23,7 +23,7 @@ namespace MySQLManager.DAOs
             var connection = openConnection();
             var cmd = connection.CreateCommand();
             cmd.CommandText = sqlStatement;
-            cmd.Parameters.Add("?ConfigurationName", (object)configName);
+            cmd.Parameters.AddWithValue("?ConfigurationName", configName);
 
             var lst = new List<ConfigEntity>();
 
