@@ -1,5 +1,6 @@
 using MySql.Data.MySqlClient;
 using System;
+using System.IO;
 
 namespace MySQLManager.Tests
 {
@@ -12,6 +13,15 @@ namespace MySQLManager.Tests
         {
             var info = new ConnectionInfo(Env("MYSQL_HOST", "127.0.0.1"), Env("MYSQL_USER", "mysqlmanager"), Env("MYSQL_PASSWORD", "mysqlmanager"), database + "_" + Guid.NewGuid().ToString("N").Substring(0, 8));
             info.Port = int.Parse(Env("MYSQL_PORT", "3307"));
+            return info;
+        }
+
+        // A new database with the tb_Configuration.sql that the library ships.
+        public static ConnectionInfo WithConfigurationTable(string database)
+        {
+            var info = Info(database);
+            new MySQLCommand().CreateDatabase(info);
+            new MySQLCommand().ExecuteScriptFromFile(Path.Combine(AppContext.BaseDirectory, "tb_Configuration.sql"), info);
             return info;
         }
 
