@@ -59,6 +59,8 @@ namespace MySQLManager.Tests
             dao.SaveConfig(new List<ConfigEntity>());
             Assert.Equal(new[] { "1 Theme dark a", "2 Theme large b" }, dao.SelectConfigByName("Theme").Select(c => c.ConfigurationID + " " + c.ConfigurationName + " " + c.ConfigurationValue + " " + c.Description));
             Assert.Equal("en d", string.Join(";", dao.SelectConfigByName("Lang").Select(c => c.ConfigurationValue + " " + c.Description)));
+            Assert.Throws<CommonException>(() => dao.SaveConfig(new List<ConfigEntity> { Entry("Lang", "fr", "e"), Entry(null, "x", "f") }));
+            Assert.Equal("en d", string.Join(";", dao.SelectConfigByName("Lang").Select(c => c.ConfigurationValue + " " + c.Description)));
 
             var bare = Server.Info("bare");
             new MySQLCommand().CreateDatabase(bare);

@@ -73,9 +73,8 @@ namespace MySQLManager.DAOs
             }
         }
 
-        private void Save(ConfigEntity config)
+        private void Save(ConfigEntity config, MySqlConnection connection)
         {
-            var connection = openConnection();
             var cmd = connection.CreateCommand();
             //Insert statement
             string sqlStatement = "INSERT " + tableName + "  (ConfigurationName,ConfigurationValue,Description) VALUES  (?ConfigurationName,?ConfigurationValue,?Description) ";
@@ -102,8 +101,6 @@ namespace MySQLManager.DAOs
             try
             {
                 cmd.ExecuteNonQuery();
-
-                connection.Close();
             }
             catch
             {
@@ -126,6 +123,7 @@ namespace MySQLManager.DAOs
 
             //Xác định connection
             var connection = openConnection();
+            var transaction = connection.BeginTransaction();
             //Xóa các config tồn tại
             var sqlDel = "DELETE FROM " + tableName + " WHERE ConfigurationName=?ConfigurationName";
             var cmdDel = connection.CreateCommand();
@@ -135,8 +133,6 @@ namespace MySQLManager.DAOs
             try
             {
                 cmdDel.ExecuteNonQuery();
-
-                connection.Close();
             }
             catch
             {
@@ -152,8 +148,11 @@ namespace MySQLManager.DAOs
             //Lưu các config mới
             for (int i = 0; i < listconfig.Count; i++)
             {
-                Save(listconfig[i]);
+                Save(listconfig[i], connection);
             }
+
+            transaction.Commit();
+            connection.Close();
         }
     }
 }
